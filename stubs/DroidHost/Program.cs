@@ -3,6 +3,7 @@
 namespace DroidHost
 {
 	using System;
+	using System.Collections.Generic;
 	using System.Linq;
 	using System.Reflection;
 	using System.Text;
@@ -15,19 +16,24 @@ namespace DroidHost
 	{
 		const string Usage = "commands: prev, next, type N [TEXT], leave N, tap N, done N\n";
 
+		App app;
+
 		public Host(string path)
 		{
 			var services = new PlatformServices();
 			Device.PlatformServices = services;
 			DependencyService.RegisterSingleton<ISystemResourcesProvider>(services);
-			this.App = new App(path);
+			this.app = new App(path);
 		}
-
-		public App App { get; private set; }
 
 		Layout<View> Root
 		{
-			get { return (Layout<View>)((ContentPage)this.App.MainPage).Content; }
+			get { return (Layout<View>)((ContentPage)this.app.MainPage).Content; }
+		}
+
+		IList<View> Goals
+		{
+			get { return ((Layout<View>)this.Root.Children[3]).Children; }
 		}
 
 		public static void Main(string[] args)
@@ -47,7 +53,7 @@ namespace DroidHost
 		public string Draw()
 		{
 			var text = new StringBuilder(((Label)this.Root.Children[1]).Text + "\n");
-			var goals = ((Layout<View>)this.Root.Children[3]).Children;
+			var goals = this.Goals;
 			for (int i = 0; i < goals.Count; i++)
 			{
 				var view = (GoalEntryView)goals[i];
@@ -62,7 +68,7 @@ namespace DroidHost
 		public string Do(string line)
 		{
 			var words = line.Split(new[] { ' ' }, 3);
-			var goals = ((Layout<View>)this.Root.Children[3]).Children;
+			var goals = this.Goals;
 			int number;
 			if (words[0] == "prev" || words[0] == "next")
 			{
