@@ -18,11 +18,10 @@ namespace DailyGoals.Tests
 		/// </summary>
 		List<Goal> Stored(Func<List<Goal>, bool> condition)
 		{
-			var goals = new SQLiteDataSource(this.path).GetAll<Goal>().ToList();
-			for (int i = 0; i < 50 && !condition(goals); i++)
+			List<Goal> goals;
+			for (int i = 0; !condition(goals = new SQLiteDataSource(this.path).GetAll<Goal>().ToList()) && i < 50; i++)
 			{
 				Thread.Sleep(100);
-				goals = new SQLiteDataSource(this.path).GetAll<Goal>().ToList();
 			}
 
 			return goals;
