@@ -43,14 +43,13 @@ namespace DailyGoalsLibrary
 			{
 				if (filter == null)
 				{
-					// The lock covers only building the query; rows are read later, when the
-					// caller enumerates.
-					enumerable = this.db.Table<T>();
+					// The rows are read while the lock is held, so no Update runs meanwhile.
+					enumerable = this.db.Table<T>().ToList();
 				}
 				else
 				{
 					// A Func filter runs in memory over every row, not as SQL.
-					enumerable = this.db.Table<T>().Where(filter);
+					enumerable = this.db.Table<T>().Where(filter).ToList();
 				}
 			}
 			return enumerable;
