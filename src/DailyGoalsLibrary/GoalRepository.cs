@@ -22,8 +22,7 @@ namespace DailyGoalsLibrary
 
 		public IEnumerable<Goal> GetGoals(Func<Goal, bool> filter = null)
 		{
-			var goals = this.source.GetAll<Goal>(filter);
-			return goals;
+			return this.source.GetAll<Goal>(filter);
 		}
 
 		public void UpdateGoal(Goal goal)
