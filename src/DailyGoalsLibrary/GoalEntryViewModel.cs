@@ -81,7 +81,7 @@ namespace DailyGoalsLibrary
 				this.previousGoal.IsComplete = this.goal.IsComplete;
 				if (this.GoalChanged != null)
 				{
-					this.GoalChanged(this, new DailyGoalsLibrary.EventArgs<Goal> { Data = this.goal });
+					this.GoalChanged(this, new EventArgs<Goal> { Data = this.goal });
 				}
 			}
 		}
