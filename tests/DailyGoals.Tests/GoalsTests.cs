@@ -99,10 +99,10 @@ namespace DailyGoals.Tests
 		[Fact]
 		public void FindsADaysGoalsAtAnyTimeOfThatDay()
 		{
-			var manager = new GoalsManager(new GoalRepository(new SQLiteDataSource(this.path)));
+			var source = new SQLiteDataSource(this.path);
+			var manager = new GoalsManager(new GoalRepository(source));
 			var goals = manager.GenerateGoalGroup(new DateTime(2026, 3, 1, 23, 59, 0));
 			Assert.Equal(goals.Select(g => g.Id), manager.GetGoalGroup(new DateTime(2026, 3, 1, 6, 0, 0)).Select(g => g.Id));
-			var source = new SQLiteDataSource(this.path);
 			var read = source.GetAll<Goal>(g => true);
 			source.Insert(new Goal { Id = "later" });
 			Assert.DoesNotContain(read, g => g.Id == "later");
